@@ -12,10 +12,10 @@ GrapplingHook.Hooked += () => Console.WriteLine("hooked");
 WinChecker.LevelComplete += () => Console.WriteLine("level complete");
 
 Application.LoadLevel("Main Menu");
-GameObject g = Make(0, 2, 0);
+GameObject g = Make(0, 2);
 g.AddComponent<Camera>();
 g.SetActive(true);
-g = Make(0, 0, 0);
+g = Make();
 g.AddComponent<MuteController>();
 MainMenuController menu = g.AddComponent<MainMenuController>();
 menu.ammoPrefab = FireBombPrefab();
@@ -36,14 +36,12 @@ menu.LoadLevel("Level 1");
 Run(5);
 
 // Level 1: the drone starts beside a fire bomb from its ammo spawner, before the wall.
-g = Make(0, 2, 0);
+g = Make(0, 2);
 g.AddComponent<Rigidbody>();
 g.AddComponent<Collider>();
 g.AddComponent<ConfigurableJoint>();
 drone = g.AddComponent<DroneControl>();
 drone.thrustModRange = 0.5f;
-drone.maxBank = 30;
-drone.yawRate = 2;
 drone.flipInterval = 0.3f;
 drone.flipDuration = 1;
 g.AddComponent<GrapplingHook>();
@@ -53,25 +51,23 @@ hum.hookedSound = g.AddComponent<AudioSource>();
 hum.unhookedSound = g.AddComponent<AudioSource>();
 hum.completeSound = g.AddComponent<AudioSource>();
 g.SetActive(true);
-GameObject cam = Make(0, 0, 0);
+GameObject cam = Make();
 cam.AddComponent<Camera>();
-g = Make(0, 0, 0);
+g = Make();
 cam.transform.parent = g.transform;
 cam.transform.localPosition = new Vector3(0, 0, -10);
 cam.SetActive(true);
 FreelookCamera look = g.AddComponent<FreelookCamera>();
-look.rotationSpeed = 100;
-look.zoomSpeed = 100;
 look.followTransform = drone.transform;
 g.SetActive(true);
-g = Make(0, 0, 0);
+g = Make();
 g.AddComponent<MuteController>();
 UIController ui = g.AddComponent<UIController>();
 ui.fadeInOutGroup = g.AddComponent<CanvasGroup>();
 ui.completeText = g.AddComponent<Text>();
 ui.nextLevelName = "Level 2";
 g.SetActive(true);
-g = Make(0, 2, 0);
+g = Make(0, 2);
 AmmoSpawner ammo = g.AddComponent<AmmoSpawner>();
 ammo.ammoPrefab = FireBombPrefab();
 ammo.radius = 0.4f;
@@ -111,8 +107,7 @@ if (Application.loadedLevelName != "Level 2") {
 }
 return 0;
 
-// Every object starts inactive, so that its scripts' inspector values are set before their Awake.
-GameObject Make (float x, float y, float z) {
+GameObject Make (float x = 0, float y = 0, float z = 0) {
 	GameObject made = new GameObject();
 	made.SetActive(false);
 	made.transform.position = new Vector3(x, y, z);
@@ -120,7 +115,7 @@ GameObject Make (float x, float y, float z) {
 }
 
 GameObject FireBombPrefab () {
-	GameObject prefab = Make(0, 0, 0);
+	GameObject prefab = Make();
 	prefab.AddComponent<Rigidbody>();
 	prefab.AddComponent<Collider>().size = new Vector3(0.5f, 0.5f, 0.5f);
 	FireBomb bomb = prefab.AddComponent<FireBomb>();
@@ -131,9 +126,8 @@ GameObject FireBombPrefab () {
 	return prefab;
 }
 
-// A wall of four rows of bricks across x, ten units ahead.
 GameObject Wall () {
-	GameObject brick = Make(0, 0, 0);
+	GameObject brick = Make();
 	brick.AddComponent<Rigidbody>().useGravity = false;
 	brick.AddComponent<Collider>().size = new Vector3(2, 1, 1);
 	GameObject wall = Make(0, 0, 10);
@@ -146,7 +140,6 @@ GameObject Wall () {
 	return wall;
 }
 
-// Runs frames for the given seconds or until another level loads, printing what happens.
 void Run (float seconds) {
 	string level = Application.loadedLevelName;
 	for (int frame = 1; frame <= Math.Round(seconds / Time.deltaTime); frame++) {

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, not the engine: the keyboard and mouse, sound, particles, cameras, the
-// UI, saved settings and level loading, each plain, reading and keeping state that a program sets.
+// Stand-in for the Unity engine, not the engine: input, sound, cameras, UI, settings and level loading.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,16 +8,13 @@ namespace UnityEngine {
 
 	public enum KeyCode { None, W, S, A, D, M, LeftShift, RightShift, LeftControl, RightControl }
 
-	/// <summary>
-	/// The keyboard and mouse as a program sets them: axes by name, and what is held, KeyCodes, button
-	/// names and mouse button numbers alike.
-	/// </summary>
+	/// <summary>The axes by name, and what is held: KeyCodes, button names and mouse button numbers.</summary>
 	public static class Input {
 
-		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		public static readonly HashSet<object> held = new HashSet<object>();
+		public static readonly Dictionary<string, float> axes = new();
+		public static readonly HashSet<object> held = new();
 		// What was held at the end of the last frame.
-		internal static HashSet<object> before = new HashSet<object>();
+		internal static HashSet<object> before = new();
 
 		public static float GetAxis (string axisName) => axes.GetValueOrDefault(axisName);
 		public static bool GetKey (KeyCode key) => held.Contains(key);
@@ -61,7 +57,7 @@ namespace UnityEngine {
 		static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
 
 		static Dictionary<string, string> Load () {
-			return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
+			return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1]) : new();
 		}
 
 		public static int GetInt (string key, int defaultValue) => Load().TryGetValue(key, out string v) ? int.Parse(v) : defaultValue;
@@ -73,10 +69,7 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>
-	/// Scenes are not written: loading a level destroys every object of the scene and names the level,
-	/// and the program that runs the frames builds it.
-	/// </summary>
+	/// <summary>Loading a level empties the scene and names the level; the program builds it.</summary>
 	public static class Application {
 
 		public static string loadedLevelName;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, not the engine: the transform and the vector, rotation, colour and curve
-// math that the scripts use, handing the vector and rotation work on to System.Numerics.
+// Stand-in for the Unity engine, not the engine: the transform and the math, handed on to System.Numerics.
 using System;
 using N = System.Numerics;
 
@@ -38,15 +37,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct Vector3 {
-
-		public float x, y, z;
-
-		public Vector3 (float x, float y, float z) {
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
+	public record struct Vector3 (float x, float y, float z) {
 
 		internal N.Vector3 n => new N.Vector3(x, y, z);
 
@@ -131,15 +122,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct Ray {
-
-		public Vector3 origin, direction;
-
-		public Ray (Vector3 origin, Vector3 direction) {
-			this.origin = origin;
-			this.direction = direction.normalized;
-		}
-	}
+	public record struct Ray (Vector3 origin, Vector3 direction);
 
 	public record struct Color (float r, float g, float b, float a) {
 		public static Color white => new Color(1, 1, 1, 1);
@@ -147,15 +130,7 @@ namespace UnityEngine {
 		public static Color Lerp (Color a, Color b, float t) => new Color(Mathf.Lerp(a.r, b.r, t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
 	}
 
-	public struct Keyframe {
-
-		public float time, value;
-
-		public Keyframe (float time, float value) {
-			this.time = time;
-			this.value = value;
-		}
-	}
+	public record struct Keyframe (float time, float value);
 
 	/// <summary>A curve through its keyframes, linear between them and flat beyond the ends.</summary>
 	public class AnimationCurve {
