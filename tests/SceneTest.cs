@@ -4,10 +4,7 @@ using Xunit;
 // The stand-in's scene and the scripts' events are static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Each test starts on an empty scene with nothing held, at time 0 and unmuted, and leaves the saved
-/// mute setting as it found it.
-/// </summary>
+/// <summary>Each test starts on an empty scene, nothing held, at time 0, unmuted, and keeps the saved mute.</summary>
 public abstract class SceneTest : System.IDisposable {
 
 	readonly int savedMute = PlayerPrefs.GetInt("muted", 0);
@@ -30,7 +27,7 @@ public abstract class SceneTest : System.IDisposable {
 		MuteController.muted = false;
 	}
 
-	/// <summary>An inactive object, so that its scripts' fields are set before their Awake, as a scene does.</summary>
+	/// <summary>Inactive, so that its scripts' fields are set before their Awake, as a scene does.</summary>
 	protected static GameObject Make (float x = 0, float y = 0, float z = 0) {
 		GameObject g = new GameObject();
 		g.SetActive(false);
@@ -38,11 +35,11 @@ public abstract class SceneTest : System.IDisposable {
 		return g;
 	}
 
-	/// <summary>An inactive box with a rigidbody that gravity leaves alone.</summary>
 	protected static GameObject Body (float x = 0, float y = 0, float z = 0) {
 		GameObject g = Make(x, y, z);
 		g.AddComponent<Collider>();
 		g.AddComponent<Rigidbody>().useGravity = false;
+		g.SetActive(true);
 		return g;
 	}
 
