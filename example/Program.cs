@@ -73,7 +73,7 @@ ammo.ammoPrefab = FireBombPrefab();
 ammo.radius = 0.4f;
 ammo.numToSpawn = 1;
 g.SetActive(true);
-shots = 1;
+shots = 1; // the spawned piece is no shot
 g = Wall();
 g.AddComponent<WinChecker>();
 g.SetActive(true);
