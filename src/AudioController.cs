@@ -89,13 +89,13 @@ public class AudioController : MonoBehaviour
         // t grows by frame time, so the fade lasts about one second whatever the frame rate.
         while (t < 1f)
         {
-            source.volume = Mathf.Lerp(start, target, t);
+            startVolume = Mathf.Lerp(start, target, t);
             t += Time.deltaTime;
             yield return null;
         }
 
         // The loop stops before t reaches 1, so this sets the exact target.
-        source.volume = target;
+        startVolume = target;
     }
 
     public void OnScreenWIllFade(float targetAlpha)

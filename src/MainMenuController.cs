@@ -12,6 +12,8 @@ public class MainMenuController : MonoBehaviour {
 	public AnimationCurve lerpCurve;
 	public float lerpDuration;
 
+	Coroutine turn;
+
 	void Awake () {
 		// Past ten seconds of play this counts as a return to the menu: face level select, fade
 		// from full cover and clear the wall at once.
@@ -87,18 +89,23 @@ public class MainMenuController : MonoBehaviour {
 			clickTone.Play();
 		}
 
+		// A new turn replaces one still in progress.
+		if (turn != null){
+			StopCoroutine(turn);
+		}
+
 		if (target == "Title") {
-			StartCoroutine(LerpCamera(Vector3.zero));
+			turn = StartCoroutine(LerpCamera(Vector3.zero));
 		}
 		else if (target == "Level Select") {
 			// Just below 180 so the turn to level select has a fixed direction.
-			StartCoroutine(LerpCamera(new Vector3(0, 179.9f, 0)));
+			turn = StartCoroutine(LerpCamera(new Vector3(0, 179.9f, 0)));
 		}
 		else if (target == "Controls") {
-			StartCoroutine(LerpCamera(new Vector3(0, -90, 0)));
+			turn = StartCoroutine(LerpCamera(new Vector3(0, -90, 0)));
 		}
 		else if (target == "Credits") {
-			StartCoroutine(LerpCamera(new Vector3(270, 0, 0)));
+			turn = StartCoroutine(LerpCamera(new Vector3(270, 0, 0)));
 		}
 	}
 

@@ -98,12 +98,14 @@ public class LevelTests : SceneTest {
 		UIController ui = Screen("Level 2");
 		GameObject g = Make();
 		AudioSource hum = g.AddComponent<AudioSource>();
+		hum.volume = 0.5f;
 		g.AddComponent<AudioController>().completeSound = g.AddComponent<AudioSource>();
 		g.SetActive(true);
 		Run(0.5f);
 		Assert.InRange(hum.volume, 0.4f, 0.6f);
 		Run(0.6f);
 		Assert.Equal(0, ui.fadeInOutGroup.alpha);
+		Assert.Equal(1, hum.volume);
 		Assert.False(ui.fadeInOutGroup.blocksRaycasts || ui.fadeInOutGroup.interactable);
 		Make(0, 10).AddComponent<WinChecker>().gameObject.SetActive(true);
 		Run(0.5f);
