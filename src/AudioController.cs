@@ -19,7 +19,7 @@ public class AudioController : MonoBehaviour
 
     void OnEnable()
     {
-        UIController.ScreenWillFade += OnScreenWIllFade;
+        UIController.ScreenWillFade += OnScreenWillFade;
         WinChecker.LevelComplete += OnComplete;
         GrapplingHook.Hooked += OnHooked;
         GrapplingHook.Unhooked += OnUnhooked;
@@ -29,7 +29,7 @@ public class AudioController : MonoBehaviour
     {
         // The events are static, so a disabled or destroyed controller must unsubscribe to stop
         // receiving callbacks.
-        UIController.ScreenWillFade -= OnScreenWIllFade;
+        UIController.ScreenWillFade -= OnScreenWillFade;
         WinChecker.LevelComplete -= OnComplete;
         GrapplingHook.Hooked -= OnHooked;
         GrapplingHook.Unhooked -= OnUnhooked;
@@ -98,7 +98,7 @@ public class AudioController : MonoBehaviour
         startVolume = target;
     }
 
-    public void OnScreenWIllFade(float targetAlpha)
+    public void OnScreenWillFade(float targetAlpha)
     {
         if (!MuteController.muted)
         {
