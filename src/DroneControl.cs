@@ -179,8 +179,8 @@ public class DroneControl : MonoBehaviour {
 			Quaternion bankRoll = Quaternion.AngleAxis(Input.GetAxis("Roll") * maxBank, horizontalForward);
 
 			// Horizontal axis at right angles to forward, used to pitch without picking up roll.
-			Vector3 horizontalVerOffset = Vector3.Cross(horizontalForward, Vector3.up).normalized;
-			Quaternion bankPitch = Quaternion.AngleAxis(Input.GetAxis("Pitch") * maxBank, horizontalVerOffset);
+			Vector3 pitchAxis = Vector3.Cross(horizontalForward, Vector3.up).normalized;
+			Quaternion bankPitch = Quaternion.AngleAxis(Input.GetAxis("Pitch") * maxBank, pitchAxis);
 
 			// set target rotation to joint
 			joint.targetRotation = heading * bankRoll * bankPitch;
